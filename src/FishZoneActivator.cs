@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class FishZoneActivator : MonoBehaviour
+{
+    public static FishZoneActivator instance;
+    [SerializeField]
+    private FishZone[] listOfZones;
+    // Use this for initialization
+    void Start()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+    }
+
+    public void RespawnActiveZones()
+    {
+        foreach(FishZone fz in listOfZones)
+        {
+            if (fz.gameObject.activeInHierarchy)
+            {
+                fz.Respawn();
+            }
+        }
+    }
+
+    public void ActivateZones(float depth)
+    {
+        float minDepth = depth * -1;
+        foreach(FishZone fz in listOfZones)
+        {
+            if(minDepth >= fz.minDepth)
+            {
+                fz.gameObject.SetActive(true);
+            }
+        }
+    }
+}
