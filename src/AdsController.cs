@@ -30,6 +30,7 @@ public class AdsController : MonoBehaviour
 
     void Awake()
 	{
+        MakeSingleton();
         StartCoroutine(SlowStart());
     }
 
@@ -252,12 +253,8 @@ public class AdsController : MonoBehaviour
 
     {
         // Uses real time, so a paused timeScale does not delay the 20 seconds. Until this
-        // finishes, instance stays null and no ads are loaded.
+        // finishes, no ads are loaded.
         yield return new WaitForSecondsRealtime(20);
-
-        // The singleton check runs only after the wait, so a duplicate controller lives for those
-        // 20 seconds before being destroyed.
-        MakeSingleton();
 
         // Drops the counter from its start value of 2. A collect tap during the delay therefore
         // already passes the threshold and tries to show an ad.

@@ -137,19 +137,19 @@ public class MoveScript : MonoBehaviour {
         // Slowdown only applies while throwing and once the speed is at least 50, so it never
         // fires in the first frames of a cast.
         if (this.isSlowDownHook && this.speed >= 50f && this.HOOK_STATE == "throwing") {
-            if (this.tempHookDistanceToTarget > 200f && this.tempHookDistanceToTarget <= 150f) {
+            if (this.tempHookDistanceToTarget <= 200f && this.tempHookDistanceToTarget > 150f) {
                 this.speed -= 15f;
             }
 
-            if (this.tempHookDistanceToTarget > 150f && this.tempHookDistanceToTarget <= 100f) {
+            if (this.tempHookDistanceToTarget <= 150f && this.tempHookDistanceToTarget > 100f) {
                 this.speed -= 25f;
             }
 
-            if (this.tempHookDistanceToTarget > 100f && this.tempHookDistanceToTarget <= 50f) {
+            if (this.tempHookDistanceToTarget <= 100f && this.tempHookDistanceToTarget > 50f) {
                 this.speed -= 35f;
             }
 
-            if (this.tempHookDistanceToTarget > 50f && this.tempHookDistanceToTarget <= 20f) {
+            if (this.tempHookDistanceToTarget <= 50f && this.tempHookDistanceToTarget > 20f) {
                 this.speed -= 50f;
             }
 

@@ -9,7 +9,7 @@ public class SaveData : MonoBehaviour {
     void Start () {
         hook = GameObject.FindWithTag("Hook");
         moveScp = hook.gameObject.GetComponent<MoveScript>();
-        baitScript = hook.gameObject.GetComponent<BaitScript>();
+        baitScript = hook.gameObject.GetComponentInChildren<BaitScript>();
     }
 
     /// <summary>
@@ -24,6 +24,9 @@ public class SaveData : MonoBehaviour {
     }
 
     public void Load() {
-        
+        moveScp.depth = PlayerPrefs.GetFloat("DepthValue", moveScp.depth);
+        baitScript.maxCatch = (int)PlayerPrefs.GetFloat("StrengthValue", baitScript.maxCatch);
+        baitScript.earnPerMin = (int)PlayerPrefs.GetFloat("EarnPerMinValue", baitScript.earnPerMin);
+        baitScript.earnings = (int)PlayerPrefs.GetFloat("EarningsValue", baitScript.earnings);
     }
 }
