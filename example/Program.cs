@@ -210,6 +210,7 @@ public class Game
 
     public static int Main(string[] args)
     {
+        UnityEngine.Random.InitState(3); // the same sea on each run, so the README's start is the same
         Game game = Load();
         string unknown = args.FirstOrDefault(arg => !float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float _) && !game.taps.ContainsKey(arg));
         if (unknown != null)
