@@ -70,7 +70,7 @@ namespace UnityEngine
     }
 
     public enum ForceMode2D { Force, Impulse }
-    public enum RigidbodyConstraints2D { None, FreezeAll }
+    public enum RigidbodyConstraints2D { None }
 
     public class Rigidbody2D : Component
     {

@@ -48,7 +48,7 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (int frames = Mathf.RoundToInt(seconds / frameTime); frames > 0; frames--)
+            for (int frames = (int)Math.Round(seconds / frameTime); frames > 0; frames--)
                 Step();
         }
 
@@ -210,12 +210,13 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        // Depth first, on active objects only.
+        public T GetComponentInChildren<T>()
         {
-            if (!includeInactive && !activeInHierarchy) return default(T);
+            if (!activeInHierarchy) return default(T);
             T found = GetComponent<T>();
             foreach (Transform child in transform.children)
-                if (found == null) found = child.gameObject.GetComponentInChildren<T>(includeInactive);
+                if (found == null) found = child.gameObject.GetComponentInChildren<T>();
             return found;
         }
 
@@ -257,7 +258,6 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 
         internal virtual Component CopyTo(GameObject owner)
         {
@@ -344,7 +344,7 @@ namespace UnityEngine
         public WaitForSecondsRealtime(float time) { seconds = time; }
     }
 
-    public enum Space { World, Self }
+    public enum Space { World }
 
     public class Transform : Component
     {
@@ -356,7 +356,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentTransform; } }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
         public Vector3 position
@@ -422,10 +421,9 @@ namespace UnityEngine
     {
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
-        public static int RoundToInt(float f) { return (int)Math.Round(f); }
     }
 
-    public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, OSXPlayer, Android }
+    public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, OSXPlayer }
 
     public static class Application
     {

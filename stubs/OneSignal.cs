@@ -7,7 +7,7 @@ public class OSNotificationOpenedResult { }
 public static class OneSignal
 {
     public delegate void NotificationOpened(OSNotificationOpenedResult result);
-    public enum OSInFocusDisplayOption { None, Notification }
+    public enum OSInFocusDisplayOption { Notification }
 
     static OSInFocusDisplayOption display;
 
