@@ -37,7 +37,12 @@ public class JobTests
         GameObject[] zoneFish = Object.FindObjectsOfType<FishScript>().Where(f => f.price == 45 && !f.baited).Select(f => f.gameObject).ToArray();
 
         Play.Until(() => Object.FindObjectsOfType<Text>().Any(t => t.text.StartsWith("+ $")));
-        Assert.Contains(Object.FindObjectsOfType<Text>(), t => t.text == "+ $" + price || t.text.StartsWith("+ $" + price + " "));
+        Text reward = Object.FindObjectsOfType<Text>().Single(t => t.text.StartsWith("+ $"));
+        Assert.Matches("^\\+ \\$" + price + "( RARE| SHINY)?$", reward.text);
+        Engine.Run(0.5f);
+        Assert.InRange(reward.color.a, 0.1, 0.9);
+        Engine.Run(1);
+        Assert.True(reward == null);
         Play.Until(() => game.move.collectCatchBar.activeSelf);
         Assert.Equal("$" + price, game.move.totalEarnedText.text);
         Assert.Equal(price, game.bait.totalEarningSingleCatch);
