@@ -14,14 +14,11 @@ public class Game
     public ButtonScript upgrades;
     public RotatingBar bar;
     public AdsController ads;
-    public IAPController iap;
-    public SaveData saveData;
     public FishController fishController;
     public FishZone[] zones;
     public FollowScript follow;
     public ParticleScript bubbles;
     public MultiColor sparkles;
-    public Canvas canvas;
     public Dictionary<string, Action> taps;
     GameObject[] bars;
 
@@ -83,7 +80,7 @@ public class Game
         baitObject.AddComponent<Rigidbody2D>();
 
         GameObject ui = Make("Canvas");
-        canvas = ui.AddComponent<Canvas>();
+        Canvas canvas = ui.AddComponent<Canvas>();
         upgrades = ui.AddComponent<ButtonScript>();
         GameObject upgradeBar = Make("ui", ui);
         upgrades.lengthButton = Make<Button>("lengthButton", upgradeBar);
@@ -158,12 +155,12 @@ public class Game
         ads = Make<AdsController>("AdsController");
         ads.CollectEarningBar = collectEarningBar;
         ads.CollectMoneyBar = move.collectCatchBar;
-        iap = Make<IAPController>("IAPController");
+        IAPController iap = Make<IAPController>("IAPController");
         iap.removeAdsButton = Make("removeAdsButton", ui, false);
         iap.restorePuchase = Make("restorePurchase", ui, false);
         iap.googlePlayProductID = iap.AppleStoreProductID = "remove_ads";
         Make<OneSignalController>("OneSignalController").AppID = "stand-in-app-id";
-        saveData = Make<SaveData>("SaveData");
+        SaveData saveData = Make<SaveData>("SaveData");
 
         GameObject camera = Make("Main Camera");
         camera.transform.position = new Vector3(0, -1, -10);
