@@ -134,6 +134,7 @@ public class JobTests
     public void AdsAreRequestedAfter20SecondsAndRequestedAgainWhenClosed()
     {
         Game game = Play.New();
+        new GameObject("AdsController").AddComponent<AdsController>(); // a second one, as after a scene reload, loads nothing
         Engine.Run(19);
         Assert.DoesNotContain("loaded", Play.Log);
         Engine.Run(2);
