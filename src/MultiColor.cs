@@ -12,8 +12,6 @@ public class MultiColor : MonoBehaviour {
     void Start() {
         // This replaces any emitter assigned in the inspector.
         particleSystem = GetComponent<ParticleSystem>();
-        // The array is sized once from the count at start, so only that many particles are read
-        // and recoloured each frame.
         totalParticles = particleSystem.particleCount;
         particles = new ParticleSystem.Particle[totalParticles];
         particleSystem.GetParticles(particles);
@@ -22,6 +20,12 @@ public class MultiColor : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
+        // The live particles are read again each frame, so only their colour changes; the array
+        // grows when more are alive than it holds.
+        if (particles.Length < particleSystem.particleCount) {
+            particles = new ParticleSystem.Particle[particleSystem.particleCount];
+        }
+        totalParticles = particleSystem.GetParticles(particles);
         for (int i = 0; i < totalParticles; i++) {
             // Alpha is fixed at 1 so every particle stays fully opaque; the Color converts to
             // Color32 on assignment.

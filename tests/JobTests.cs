@@ -195,8 +195,11 @@ public class JobTests
         Game game = Play.New("LengthValue=40");
         Engine.Run(2);
         Assert.False(game.bubbles.GetComponent<ParticleSystem>().isPlaying);
-        var particles = new ParticleSystem.Particle[20];
-        game.sparkles.GetComponent<ParticleSystem>().GetParticles(particles);
+        ParticleSystem sparkles = game.sparkles.GetComponent<ParticleSystem>();
+        sparkles.particleCount = 30; // more are alive than at start
+        Engine.Step();
+        var particles = new ParticleSystem.Particle[30];
+        Assert.Equal(30, sparkles.GetParticles(particles));
         Assert.True(particles.Select(p => p.startColor.r).Distinct().Count() > 5);
         Play.Cast(game, 0);
         Play.Until(() => game.move.HOOK_STATE == "caughting");
