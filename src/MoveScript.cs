@@ -304,9 +304,9 @@ public class MoveScript : MonoBehaviour {
                     // the rotating bar for this cast.
                     this.depth = -PlayerPrefs.GetInt("LengthValue");
                     this.isSlowDownHook = false;
-                    transform.SetPositionAndRotation(new Vector3(0, 0, -.2130866f), new Quaternion(0, 0, 0, 0));
-                    line.transform.SetPositionAndRotation(new Vector3(0, 0, .2130866f), new Quaternion(0, 0, 0, 0));
-                    bait.transform.SetPositionAndRotation(new Vector3(0, .2f, 0), new Quaternion(0,0,0,0));
+                    transform.SetPositionAndRotation(new Vector3(0, 0, -.2130866f), Quaternion.identity);
+                    line.transform.SetPositionAndRotation(new Vector3(0, 0, .2130866f), Quaternion.identity);
+                    bait.transform.SetPositionAndRotation(new Vector3(0, .2f, 0), Quaternion.identity);
 
                     this.slowingDown = true;
                     this.alreadyWait = false;
