@@ -273,7 +273,7 @@ public class MoveScript : MonoBehaviour {
                         for (int i = 0; i < baitScript.Catched.Count; i++)
                         {
                             baitScript.Catched[i].transform.SetPositionAndRotation(new Vector3(bait.transform.position.x, transform.position.y, 0), baitScript.Catched[i].transform.rotation);
-                            baitScript.Catched[i].GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-10000, 10000), Random.Range(10000, 10000)), ForceMode2D.Force);
+                            baitScript.Catched[i].GetComponent<Rigidbody2D>().AddForce(new Vector2(Random.Range(-10000, 10000), Random.Range(-10000, 10000)), ForceMode2D.Force);
                         }
                     }
                     
