@@ -182,9 +182,11 @@ public class MoveScript : MonoBehaviour {
         if (HOOK_STATE == "throwing")
         {
 
-            // Started every physics step while throwing, so several fade coroutines can run
-            // together on the catch bar.
-            StartCoroutine(FadeObjectToFullAlpha(1f));
+            // The catch bar fades in once a throw, on its first physics step, while the speed is
+            // still the initial one.
+            if (this.speed == this.initialSpeed) {
+                StartCoroutine(FadeObjectToFullAlpha(1f));
+            }
 
             this.speed += 2f;
 
