@@ -126,14 +126,16 @@ public class AdsController : MonoBehaviour
     public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
         // A fresh InterstitialAd is created on each request, so the handlers come off the old
-        // object first to avoid stacking callbacks.
+        // object first to avoid stacking callbacks, and the old object is destroyed.
         UnRegisterToInterstitialHandlers();
+        this.interstitial.Destroy();
         RequestInterstitial();
     }
 
     public void HandleOnAdClosed(object sender, EventArgs args)
     {
         UnRegisterToInterstitialHandlers();
+        this.interstitial.Destroy();
         RequestInterstitial();
     }
 
@@ -176,12 +178,14 @@ public class AdsController : MonoBehaviour
     public void HandleOnBannerAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
         UnRegisterToBannerHandlers();
+        this.bannerView.Destroy();
         RequestBanner(); 
     }
 
     public void HandleOnBannerAdClosed(object sender, EventArgs args)
     {
         UnRegisterToBannerHandlers();
+        this.bannerView.Destroy();
         RequestBanner();
     }
 

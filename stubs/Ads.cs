@@ -56,6 +56,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) { UnityEngine.Debug.Log("Banner loaded: " + adUnitId); }
         public void Show() { UnityEngine.Debug.Log("Banner shown: " + adUnitId); }
         public void Hide() { UnityEngine.Debug.Log("Banner hidden: " + adUnitId); }
+        public void Destroy() { UnityEngine.Debug.Log("Banner destroyed: " + adUnitId); }
     }
 
     public class InterstitialAd
@@ -80,5 +81,7 @@ namespace GoogleMobileAds.Api
             UnityEngine.Debug.Log("Interstitial shown: " + adUnitId);
             if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
         }
+
+        public void Destroy() { UnityEngine.Debug.Log("Interstitial destroyed: " + adUnitId); }
     }
 }
