@@ -488,20 +488,19 @@ public class MoveScript : MonoBehaviour {
 
     
     /// <summary>
-    /// Counts the shown money up by one per frame instead of jumping, consuming
-    /// totalEarningSingleCatch until it reaches 0.
+    /// Counts the shown money up by one per frame instead of jumping, until it reaches the
+    /// bait's earnings.
     /// </summary>
     private void UpdateMoney()
     {
-        if (baitScript.totalEarningSingleCatch > 0)
+        if (tempEarning < baitScript.earnings)
         {
             tempEarning++;
             money.text = "$ " + tempEarning.ToString();
-            baitScript.totalEarningSingleCatch--;
-            if (baitScript.totalEarningSingleCatch <= 0)
-            {
-                updateTheMoney = false;
-            }
+        }
+        else
+        {
+            updateTheMoney = false;
         }
     }
 
@@ -514,6 +513,7 @@ public class MoveScript : MonoBehaviour {
         PlayerPrefs.Save();
         tempEarning = baitScript.earnings;
         baitScript.earnings = baitScript.earnings + baitScript.totalEarningSingleCatch;
+        baitScript.totalEarningSingleCatch = 0;
         this.updateTheMoney = true;
         niceFishing.SetActive(false);
         totalEarnedText.gameObject.SetActive(false);
@@ -543,6 +543,7 @@ public class MoveScript : MonoBehaviour {
         PlayerPrefs.Save();
         tempEarning = baitScript.earnings;
         baitScript.earnings = baitScript.earnings + baitScript.totalEarningSingleCatch;
+        baitScript.totalEarningSingleCatch = 0;
         this.updateTheMoney = true;
         niceFishing.SetActive(false);
         totalEarnedText.gameObject.SetActive(false);

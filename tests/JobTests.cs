@@ -62,6 +62,12 @@ public class JobTests
         Engine.Run(1);
         Assert.StartsWith("t=1.02 | $ 25 |", game.Screen());
         Assert.Contains("length $20 ok | strength $20 ok | offline $20 ok", game.Screen());
+
+        game.taps["collect"](); // an empty catch; the next one is still paid in full
+        game.bait.totalEarningSingleCatch = 5;
+        Engine.Run(1);
+        game.taps["collect"]();
+        Assert.Equal(30, PlayerPrefs.GetInt("Money"));
     }
 
     [Fact]
