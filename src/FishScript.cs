@@ -153,7 +153,6 @@ public class FishScript : MonoBehaviour
     {
         var baitBehaviour = otherCollider.gameObject.GetComponent<BaitScript>();
 
-        var fish = this.gameObject.GetComponent<HingeJoint2D>();
         if (baitBehaviour != null
             && moveScp.HOOK_STATE == "caughting"
             && baitScript.catchCount < baitScript.maxCatch)
