@@ -20,8 +20,6 @@ public class IAPController : MonoBehaviour, IStoreListener
 
     private string removeAdsProductID = "removeADS"; 
 
-    private static Action<bool> bm;  
-
     private void Start()
     {
         if (m_StoreController == null)

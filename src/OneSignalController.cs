@@ -4,7 +4,6 @@ using System.Collections;
 public class OneSignalController : MonoBehaviour {
 
     public string AppID;
-    private static OneSignal.NotificationOpened bo;
 
 
 
