@@ -27,10 +27,10 @@ public class FishZoneActivator : MonoBehaviour
 
     public void ActivateZones(float depth)
     {
-        float minDepth = depth * -1;
+        float reachedDepth = depth * -1;
         foreach(FishZone fz in listOfZones)
         {
-            if(minDepth >= fz.minDepth)
+            if(reachedDepth >= fz.minDepth)
             {
                 fz.gameObject.SetActive(true);
             }
