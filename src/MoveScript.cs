@@ -313,7 +313,7 @@ public class MoveScript : MonoBehaviour {
                     this.slowingDown = true;
                     this.alreadyWait = false;
 
-                    UnityEngine.Animator anim = this.character.GetComponent<Animator>();
+                    Animator anim = this.character.GetComponent<Animator>();
                     this.character.GetComponent<Animator>().Play("CharacterCaught");
                     float delayTime = 0.5f;
                     // Throw clip length is only looked up after the first catch; delayTime is not
