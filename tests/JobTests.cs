@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of the game (../shared/DESIGN.md), through the example's scene.
+// One test for each job of the game, through the example's scene.
 public class JobTests
 {
     [Fact]
